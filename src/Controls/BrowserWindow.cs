@@ -138,7 +138,7 @@ namespace Style.Controls
             {
                 _enumStatus = EnumWindowStatus.ChangeStatus;
                 // The first pass sets ShowInTaskbar on every window in the ownership chain. The
-                // second and third passes only walk the chain and change nothing.
+                // second restores each minimized window of the chain, and the third only walks it.
                 Window master = GetMastParent(this);
                 while (master != null)
                 {
@@ -154,6 +154,10 @@ namespace Style.Controls
                 master = GetMastParent(this);
                 while (master != null)
                 {
+                    if (master.WindowState == WindowState.Minimized)
+                    {
+                        master.WindowState = WindowState.Normal;
+                    }
                     //prew 下一层
                     Window childWindow = GetFirstChildWindow(master);
                     if (Equals(childWindow, master))
