@@ -8,8 +8,9 @@ using Style.Controls;
 namespace Example
 {
     /// <summary>
-    /// The host program's part: an application, a BrowserWindow with a caption template, and a
-    /// second BrowserWindow owned by the first, so that the two minimize and restore together.
+    /// The host program's part: an application, a BrowserWindow with a caption template (icon, move
+    /// gripper and buttons), and a second BrowserWindow owned by the first, so that the two minimize
+    /// and restore together.
     /// </summary>
     public static class Program
     {
@@ -19,11 +20,15 @@ namespace Example
             + "<DockPanel Background='White'>"
             + "<DockPanel.InputBindings><MouseBinding MouseAction='RightClick'"
             + " Command='{x:Static SystemCommands.ShowSystemMenuCommand}'/></DockPanel.InputBindings>"
-            + "<StackPanel DockPanel.Dock='Top' Orientation='Horizontal' HorizontalAlignment='Right'>"
+            + "<DockPanel DockPanel.Dock='Top'>"
+            + "<ContentControl x:Name='PART_WindowIcon' DockPanel.Dock='Left' Content='S' Width='24'/>"
+            + "<StackPanel DockPanel.Dock='Right' Orientation='Horizontal'>"
             + "<Button x:Name='PART_Minimize' Content='-' Width='32'/>"
             + "<Button x:Name='PART_Maximize' Content='[ ]' Width='32'/>"
             + "<Button x:Name='PART_Close' Content='X' Width='32'/>"
             + "</StackPanel>"
+            + "<Border x:Name='PART_MoveGripper' Background='WhiteSmoke'><TextBlock Text='{TemplateBinding Title}'/></Border>"
+            + "</DockPanel>"
             + "<ContentPresenter Margin='16'/>"
             + "</DockPanel></ControlTemplate>";
 

@@ -11,9 +11,11 @@ using System.Windows.Media;
 namespace Style.Controls
 {
     /// <summary>
-    /// The template is expected to supply these three buttons by name; any that are missing are
-    /// skipped, so the matching caption action simply has no button.
+    /// The template is expected to supply these three buttons, the icon area and the move gripper by
+    /// name; any that are missing are skipped, so the matching caption action simply has no part.
     /// </summary>
+    [TemplatePart(Name = _partWindowIconName, Type = typeof(ContentControl))]
+    [TemplatePart(Name = _partMoveGripperName, Type = typeof(FrameworkElement))]
     [TemplatePart(Name = _partCloseButtonName, Type = typeof(Button))]
     [TemplatePart(Name = _partMaximizeButtonName, Type = typeof(Button))]
     [TemplatePart(Name = _partMinimizeButtonName, Type = typeof (Button))]
@@ -22,6 +24,8 @@ namespace Style.Controls
         private const string _partCloseButtonName = "PART_Close";
         private const string _partMaximizeButtonName = "PART_Maximize";
         private const string _partMinimizeButtonName = "PART_Minimize";
+        private const string _partWindowIconName = "PART_WindowIcon";
+        private const string _partMoveGripperName = "PART_MoveGripper";
 
         private const int WmNcCalcSize = 0x0083;
         private const int WmNcPaint = 0x0085;
@@ -31,8 +35,8 @@ namespace Style.Controls
         private Button _maximizeButton;
         private Button _minimizeButton;
         //chrome部分
-        private readonly ContentControl _windowIcon;
-        private readonly FrameworkElement _moveGripper;
+        private ContentControl _windowIcon;
+        private FrameworkElement _moveGripper;
         private IntPtr _currentHwnd;
         private HwndSource _currentHwndSource;
 
@@ -278,6 +282,9 @@ namespace Style.Controls
             _closeButton = GetChildControl<Button>(_partCloseButtonName);
             if (_closeButton != null)
                 _closeButton.Click += OnClose;
+
+            _windowIcon = GetChildControl<ContentControl>(_partWindowIconName);
+            _moveGripper = GetChildControl<FrameworkElement>(_partMoveGripperName);
         }
 
         protected T GetChildControl<T>(string ctrlName) where T : DependencyObject
