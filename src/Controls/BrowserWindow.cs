@@ -414,10 +414,11 @@ namespace Style.Controls
             int windowWidth = Math.Abs(windowRect.left - windowRect.right);
             int windowHeight = Math.Abs(windowRect.bottom - windowRect.top);
 
-            // MinHeight and MinWidth are compared directly with device pixels from the rectangle,
-            // with no DPI conversion.
-            int minHeight = DoubleToInt32(MinHeight);
-            int minWidth = DoubleToInt32(MinWidth);
+            // MinHeight and MinWidth are in device-independent units, so they are turned into
+            // device pixels before they are compared with the rectangle.
+            Point minSize = _currentHwndSource.CompositionTarget.TransformToDevice.Transform(new Point(MinWidth, MinHeight));
+            int minHeight = DoubleToInt32(minSize.Y);
+            int minWidth = DoubleToInt32(minSize.X);
 
             if ((windowWidth < minWidth) || (windowHeight < minHeight))
             {
