@@ -100,7 +100,7 @@ namespace Style.Controls
             lock (EnumStatusLockObject)
             {
                     _enumStatus = EnumWindowStatus.ChangeStatus;
-                    Window master = GetMastParent(this);
+                    Window master = GetMasterParent(this);
                     while (master != null)
                     {
                         if (master.WindowState != WindowState.Minimized)
@@ -143,7 +143,7 @@ namespace Style.Controls
                 _enumStatus = EnumWindowStatus.ChangeStatus;
                 // The first pass sets ShowInTaskbar on every window in the ownership chain. The
                 // second restores each minimized window of the chain, and the third only walks it.
-                Window master = GetMastParent(this);
+                Window master = GetMasterParent(this);
                 while (master != null)
                 {
                     //最外层 
@@ -155,7 +155,7 @@ namespace Style.Controls
                     }
                     master = childWindow;
                 }
-                master = GetMastParent(this);
+                master = GetMasterParent(this);
                 while (master != null)
                 {
                     if (master.WindowState == WindowState.Minimized)
@@ -170,7 +170,7 @@ namespace Style.Controls
                     }
                     master = childWindow;
                 }
-                master = GetMastParent(this);
+                master = GetMasterParent(this);
                 while (master != null)
                 {
                     //prew 下一层
@@ -246,11 +246,11 @@ namespace Style.Controls
         /// Follows Owner links up to the outermost window. A cycle in the owner chain would recurse
         /// without end.
         /// </summary>
-        private Window GetMastParent(Window window)
+        private Window GetMasterParent(Window window)
         {
             if (window.Owner != null)
             {
-                return GetMastParent(window.Owner);
+                return GetMasterParent(window.Owner);
             }
             return window;
         }
