@@ -58,8 +58,7 @@ namespace Style.Controls
 
         private void OnCloseWindowCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            Window win = Window.GetWindow(this);
-            SystemCommands.CloseWindow(win);
+            SystemCommands.CloseWindow(Window.GetWindow(this));
         }
 
         private void OnShowSystemMenuCommand(object sender, ExecutedRoutedEventArgs e)
@@ -289,8 +288,7 @@ namespace Style.Controls
 
         protected T GetChildControl<T>(string ctrlName) where T : DependencyObject
         {
-            T child = GetTemplateChild(ctrlName) as T;
-            return child;
+            return GetTemplateChild(ctrlName) as T;
         }
 
         protected virtual void OnMinimize(object sender, RoutedEventArgs e)
